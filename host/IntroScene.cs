@@ -1,0 +1,1 @@
+public static class IntroScene { public static void Build() { } }

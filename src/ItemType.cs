@@ -1,0 +1,7 @@
+public enum ItemType
+{
+	FOOD,
+	WEAPON,
+	BUILDING,
+	RESOURCE
+}
