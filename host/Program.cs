@@ -21,13 +21,7 @@ public static class Program
     /// <summary>Starts the program in a scene, runs the commands of input, then writes the preferences.</summary>
     public static void Run(string scene, TextReader input)
     {
-        Engine.Reset();
-        PlayerPrefs.Load();
-        Engine.SceneBuilders["menu"] = MenuScene.Build;
-        Engine.SceneBuilders["intro"] = IntroScene.Build;
-        Engine.SceneBuilders["game"] = GameScene.Build;
-        Engine.LoadScene(scene);
-        Engine.Frame(FrameTime);
+        Start(scene);
         string line;
         while ((line = input.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -36,12 +30,24 @@ public static class Program
         PlayerPrefs.Save();
     }
 
+    /// <summary>A new start of the program in a scene, with the preferences read anew, and its first frame.</summary>
+    public static void Start(string scene)
+    {
+        Engine.Reset();
+        PlayerPrefs.Load();
+        Engine.SceneBuilders["menu"] = MenuScene.Build;
+        Engine.SceneBuilders["intro"] = IntroScene.Build;
+        Engine.SceneBuilders["game"] = GameScene.Build;
+        Engine.LoadScene(scene);
+        Engine.Frame(FrameTime);
+    }
+
     static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / FrameTime)); i++) Engine.Frame(FrameTime);
     }
 
-    static void Command(string line)
+    public static void Command(string line)
     {
         string[] words = line.Split(' ');
         string rest = line.Substring(words[0].Length).Trim();
@@ -74,6 +80,8 @@ public static class Program
                 int cut = words[0] == "hold" ? rest.LastIndexOf(' ') : rest.Length;
                 GameObject target = Find(cut > 0 ? rest.Substring(0, cut) : rest);
                 if (target == null) return;
+                if (!target.activeInHierarchy) Console.Error.WriteLine("not shown: " + rest);
+                else
                 if (words[0] == "tap") Tap(target);
                 else Hold(target, float.Parse(rest.Substring(cut + 1), CultureInfo.InvariantCulture));
                 return;

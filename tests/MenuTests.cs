@@ -3,6 +3,8 @@ using Xunit;
 
 public class MenuTests
 {
+    public const string ToLoadSave = "tap Canvas/PanelMain/btn Play\ntap Canvas/PanelSingle/btnSINGLE\ntap Canvas/PanelMode/btnSURVIVAL";
+
     const string Music = "Canvas/PanelMain/btn Play(Clone)";
 
     [Fact]
@@ -65,7 +67,7 @@ public class MenuTests
     {
         using (Session s = new Session())
         {
-            Assert.Contains("scene game", s.Run("menu", "tap Canvas/PanelLOADSAVE/btnNEWGAME", "show"));
+            Assert.Contains("scene game", s.Run("menu", ToLoadSave, "tap Canvas/PanelLOADSAVE/btnNEWGAME", "show"));
             Assert.Equal("1", s.Pref("int", "newgame"));
         }
     }
@@ -75,10 +77,10 @@ public class MenuTests
     {
         using (Session s = new Session())
         {
-            Assert.Contains("scene menu", s.Run("menu", "tap Canvas/PanelLOADSAVE/btnLOAD", "show"));
+            Assert.Contains("scene menu", s.Run("menu", ToLoadSave, "tap Canvas/PanelLOADSAVE/btnLOAD", "show"));
             Assert.Null(s.Pref("int", "newgame"));
             System.IO.File.WriteAllText(s.Prefs, "{\"int\":{\"haveSave\":1}}");
-            Assert.Contains("scene game", s.Run("menu", "tap Canvas/PanelLOADSAVE/btnLOAD", "show"));
+            Assert.Contains("scene game", s.Run("menu", ToLoadSave, "tap Canvas/PanelLOADSAVE/btnLOAD", "show"));
             Assert.Equal("0", s.Pref("int", "newgame"));
         }
     }
@@ -87,7 +89,7 @@ public class MenuTests
     public void FeedbackOpensTheLink()
     {
         using (Session s = new Session())
-            Assert.Contains("OpenURL https://example.com/feedback", s.Run("menu", "tap Canvas/PanelLOADSAVE/btnFEEDBACK"));
+            Assert.Contains("OpenURL https://example.com/feedback", s.Run("menu", ToLoadSave, "tap Canvas/PanelLOADSAVE/btnFEEDBACK"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,18 +9,43 @@ using Xunit;
 public sealed class Session : IDisposable
 {
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+    readonly TextWriter output = Console.Out, errors = Console.Error;
+    StringWriter captured = new StringWriter();
 
-    public string Run(string scene, params string[] commands)
+    public Session(string prefs = null)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS", Prefs);
-        TextWriter output = Console.Out, errors = Console.Error;
-        StringWriter captured = new StringWriter();
+        if (prefs != null) File.WriteAllText(Prefs, prefs);
         Console.SetOut(captured);
         Console.SetError(TextWriter.Null);
-        try { Program.Run(scene, new StringReader(string.Join("\n", commands) + "\nquit\n")); }
-        finally { Console.SetOut(output); Console.SetError(errors); }
+    }
+
+    /// <summary>The game as the menu's new game leaves it.</summary>
+    public static Session NewGame() { return new Session("{\"int\":{\"newgame\":1}}"); }
+
+    /// <summary>A whole run: the start, the commands, quit.</summary>
+    public string Run(string scene, params string[] commands)
+    {
+        captured.GetStringBuilder().Clear();
+        Program.Run(scene, new StringReader(string.Join("\n", commands) + "\nquit\n"));
         return captured.ToString();
     }
+
+    /// <summary>Starts and runs commands, leaving the program running for more.</summary>
+    public string Start(string scene, params string[] commands)
+    {
+        Program.Start(scene);
+        return Do(commands);
+    }
+
+    public string Do(params string[] commands)
+    {
+        captured.GetStringBuilder().Clear();
+        foreach (string c in commands) Program.Command(c);
+        return captured.ToString();
+    }
+
+    public static GameObject Find(string path) { return Program.Find(path); }
 
     public string Pref(string kind, string key)
     {
@@ -27,5 +53,10 @@ public sealed class Session : IDisposable
         return o[kind][key]?.ToJsonString();
     }
 
-    public void Dispose() { File.Delete(Prefs); }
+    public void Dispose()
+    {
+        Console.SetOut(output);
+        Console.SetError(errors);
+        File.Delete(Prefs);
+    }
 }
