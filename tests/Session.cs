@@ -41,7 +41,7 @@ public sealed class Session : IDisposable
     public string Do(params string[] commands)
     {
         captured.GetStringBuilder().Clear();
-        foreach (string c in commands) Program.Command(c);
+        foreach (string c in string.Join("\n", commands).Split('\n')) Program.Command(c);
         return captured.ToString();
     }
 
