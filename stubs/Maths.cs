@@ -94,7 +94,7 @@ namespace UnityEngine
         }
         static float Wrap(double radians)
         {
-            float d = (float)(radians * Mathf.Rad2Deg) % 360;
+            float d = (float)Math.Round(radians * 180 / Math.PI % 360, 4);
             if (d < 0) d += 360;
             if (d == 0) d = 0;
             return d >= 359.9995f ? 0 : d;

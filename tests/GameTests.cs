@@ -213,7 +213,7 @@ public class GameTests
             Assert.Equal(new Vector3(0, 0, -4), Session.Find("CAMPFIRE(Clone)").transform.position);
             Assert.Null(Session.Find("CAMPFIRE ghost(Clone)"));
             Assert.Equal(2, Amount(ResType.CAMPFIRE_04));
-            Assert.Equal(PlayerController.Weapon.ARM, Player.currentWeapon);
+            Assert.Equal(PlayerController.Weapon.AXE, Player.currentWeapon);
         }
     }
 
