@@ -457,10 +457,10 @@ public static class GameScene
     {
         Transform animals = Make.Obj("Animals", null).transform;
         Animal("Deer", animals, new Vector3(-3, 0, -8), false);
-        Animal("Wolf", animals, new Vector3(0, 0, -40), true);
+        Animal("Wolf", animals, new Vector3(0, 0, -40), true).moveSpeed = 3.5f;
     }
 
-    static void Animal(string name, Transform parent, Vector3 position, bool aggressive)
+    static Bot Animal(string name, Transform parent, Vector3 position, bool aggressive)
     {
         GameObject o = Make.Obj(name, parent, typeof(Animator), typeof(Rigidbody), typeof(BoxCollider), typeof(Bot));
         o.tag = "Animal";
@@ -475,5 +475,6 @@ public static class GameScene
         bot.AttackLayer = 1 << PlayerLayer;
         bot.attackPoint = Make.Obj("AttackPoint", o.transform).transform;
         bot.attackPoint.localPosition = new Vector3(0, 1, 1);
+        return bot;
     }
 }
