@@ -65,7 +65,10 @@ namespace UnityEngine
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            if (!string.IsNullOrEmpty(json)) Read(JsonNode.Parse(json).AsObject(), objectToOverwrite);
+            JsonNode node;
+            try { node = JsonNode.Parse(json ?? ""); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + (string.IsNullOrWhiteSpace(json) ? "The document is empty." : e.Message)); }
+            Read(node.AsObject(), objectToOverwrite);
         }
 
         static object Read(JsonObject o, object target)
