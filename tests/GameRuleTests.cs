@@ -1,13 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 /// <summary>The game's rules and refusals that the jobs rest on.</summary>
 public class GameRuleTests
 {
-    const string Inventory = "tap CanvasGame/btnAvatar\ntap CanvasGame/PanelPlayerInfo/inventoryBtn\n";
-    static PlayerController Player { get { return GameManager.Instance.playerController; } }
-    static int Amount(ResType type) { return InventoryController.Instance.playerItems.Where(i => i.resType == type).Sum(i => i.amount); }
 
     [Fact]
     public void ARecipeTheInventoryCannotPayHasNoCraft()
@@ -44,7 +42,7 @@ public class GameRuleTests
     {
         using (Session s = Session.NewGame())
         {
-            s.Start("game", "wait 1.2", Inventory + "hold CanvasGame/PanelPlayerInfo/PanelInventory/cell (11) 1.1");
+            s.Start("game", "wait 1.2", Inventory, "hold CanvasGame/PanelPlayerInfo/PanelInventory/cell (11) 1.1");
             Assert.False(GameManager.Instance.panelInventoryItemInfo.activeSelf);
             Assert.Equal(1f, Time.timeScale);
         }
@@ -68,7 +66,7 @@ public class GameRuleTests
     {
         using (Session s = Session.NewGame())
         {
-            s.Start("game", "wait 1.2", Inventory + "tap CanvasGame/PanelPlayerInfo/PanelInventory/cell (1)", "face Island(Clone)/Water", "wait 0.2", "press Fire1", "wait 0.2");
+            s.Start("game", "wait 1.2", Inventory, "tap CanvasGame/PanelPlayerInfo/PanelInventory/cell (1)", "face Island(Clone)/Water", "wait 0.2", "press Fire1", "wait 0.2");
             Assert.Null(Session.Find("BED(Clone)"));
             Assert.Equal(3, Amount(ResType.BED_01));
             Assert.NotNull(Session.Find("BED ghost(Clone)"));

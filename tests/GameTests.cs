@@ -1,18 +1,13 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class GameTests
 {
-    const string Inventory = "tap CanvasGame/btnAvatar\ntap CanvasGame/PanelPlayerInfo/inventoryBtn";
-    const string Cell = "CanvasGame/PanelPlayerInfo/PanelInventory/cell ";
     const string Tree = "Island(Clone)/Trees/Holder (0)/Tree(Clone)";
 
-    static PlayerController Player { get { return GameManager.Instance.playerController; } }
-    static int Amount(ResType type) { return InventoryController.Instance.playerItems.Where(i => i.resType == type).Sum(i => i.amount); }
 
-    // Places a building item from the inventory cell on the clearing south of the start.
-    const string BuildOnClearing = "face Island(Clone)/Clearing\nwait 0.2\npress Fire1\nwait 0.2";
 
     [Fact]
     public void StartFadesTheBlurAndShowsChineseLabels()

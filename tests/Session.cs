@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,13 @@ public sealed class Session : IDisposable
     }
 
     public static GameObject Find(string path) { return Program.Find(path); }
+
+    public const string Inventory = "tap CanvasGame/btnAvatar\ntap CanvasGame/PanelPlayerInfo/inventoryBtn";
+    public const string Cell = "CanvasGame/PanelPlayerInfo/PanelInventory/cell ";
+    // Places a building item, chosen in the inventory, on the clearing south of the start.
+    public const string BuildOnClearing = "face Island(Clone)/Clearing\nwait 0.2\npress Fire1\nwait 0.2";
+    public static PlayerController Player { get { return GameManager.Instance.playerController; } }
+    public static int Amount(ResType type) { return InventoryController.Instance.playerItems.Where(i => i.resType == type).Sum(i => i.amount); }
 
     public string Pref(string kind, string key)
     {

@@ -1,14 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Session;
 
 public class WorldTests
 {
-    const string Inventory = "tap CanvasGame/btnAvatar\ntap CanvasGame/PanelPlayerInfo/inventoryBtn\n";
-    const string Cell = "tap CanvasGame/PanelPlayerInfo/PanelInventory/cell ";
-    const string BuildOnClearing = "face Island(Clone)/Clearing\nwait 0.2\npress Fire1\nwait 0.2";
 
-    static PlayerController Player { get { return GameManager.Instance.playerController; } }
     static Bot Animal(string name) { return Session.Find("Animals/" + name).GetComponent<Bot>(); }
 
     [Fact]
@@ -16,7 +13,7 @@ public class WorldTests
     {
         using (Session s = Session.NewGame())
         {
-            s.Start("game", "wait 1.2", Inventory + Cell + "(1)", BuildOnClearing, "axis Vertical 1", "wait 1", "axis Vertical 0");
+            s.Start("game", "wait 1.2", Inventory, "tap " + Cell + "(1)", BuildOnClearing, "axis Vertical 1", "wait 1", "axis Vertical 0");
             Assert.True(GameManager.Instance.useButtonObject.activeSelf);
             Player.weatherController.hour = 23;
             string shown = s.Do("tap CanvasControllers/btnUse", "wait 1", "show");
@@ -57,7 +54,7 @@ public class WorldTests
         {
             s.Start("game", "wait 1.2");
             InventoryController.Instance.AddItem(ResType.FISH_POD_10, 1);
-            s.Do("wait 40", Inventory + Cell + "(10)", "tap CanvasGame/btnAvatar", "press Fire1", "wait 0.2");
+            s.Do("wait 40", Inventory, "tap " + Cell + "(10)", "tap CanvasGame/btnAvatar", "press Fire1", "wait 0.2");
             Assert.Equal(PlayerController.Weapon.FISHPOLE, Player.currentWeapon);
             Assert.Contains("msg (0): 没有水...", s.Do("wait 0.5", "show"));
             s.Do("face Island(Clone)/Water", "axis Vertical 1", "wait 2.5", "axis Vertical 0");
@@ -91,7 +88,7 @@ public class WorldTests
     {
         using (Session s = Session.NewGame())
         {
-            s.Start("game", "wait 1.2", Inventory + Cell + "(4)", "tap CanvasGame/btnAvatar", "face Animals/Deer", "press Fire1", "wait 0.05");
+            s.Start("game", "wait 1.2", Inventory, "tap " + Cell + "(4)", "tap CanvasGame/btnAvatar", "face Animals/Deer", "press Fire1", "wait 0.05");
             Bot deer = Animal("Deer");
             Assert.Equal(6, deer.health);
             s.Do("wait 0.5");
@@ -127,7 +124,7 @@ public class WorldTests
     {
         using (Session s = Session.NewGame())
         {
-            s.Start("game", "wait 1.2", Inventory + Cell + "(5)", BuildOnClearing, "face Animals/Wolf", "axis Vertical 1", "wait 6.5", "axis Vertical 0", "wait 1");
+            s.Start("game", "wait 1.2", Inventory, "tap " + Cell + "(5)", BuildOnClearing, "face Animals/Wolf", "axis Vertical 1", "wait 6.5", "axis Vertical 0", "wait 1");
             Bot wolf = Animal("Wolf");
             Assert.True(wolf.transform.position.z > -39);
             s.Do("axis Vertical -1", "wait 5.5", "axis Vertical 0", "wait 12");
