@@ -73,8 +73,8 @@ namespace UnityEngine
             foreach (GameObject g in all)
             {
                 if (before[g] == g.activeInHierarchy) continue;
-                if (g.activeInHierarchy) Engine.Wake(g);
-                else foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) mb.Deactivated();
+                if (g.activeInHierarchy) { if (!Engine.loading) Engine.Wake(g, false); }
+                else foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().Where(m => m.awoken && m.enabled).ToList()) mb.Deactivated();
             }
         }
 
