@@ -72,8 +72,9 @@ public static class Program
                 CrossPlatformInputManager.SetAxis(words[1], number);
                 return;
             case "show":
+                GameObject shown = rest.Length == 0 ? null : Find(rest);
                 if (rest.Length == 0) ShowScreen();
-                else if (Find(rest) != null) ShowObject(Find(rest));
+                else if (shown != null) ShowObject(shown);
                 return;
             case "tap":
             case "hold":
@@ -81,8 +82,7 @@ public static class Program
                 GameObject target = Find(cut > 0 ? rest.Substring(0, cut) : rest);
                 if (target == null) return;
                 if (!target.activeInHierarchy) Console.Error.WriteLine("not shown: " + rest);
-                else
-                if (words[0] == "tap") Tap(target);
+                else if (words[0] == "tap") Tap(target);
                 else Hold(target, float.Parse(rest.Substring(cut + 1), CultureInfo.InvariantCulture));
                 return;
             case "face":
