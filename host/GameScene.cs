@@ -351,7 +351,7 @@ public static class GameScene
         for (int i = 0; i < inventory.itemsGUI.Length; i++)
         {
             Button cell = Make.Button("cell (" + i + ")", gm.panelInventory.transform, null, null);
-            cell.gameObject.AddComponent<InventoryCell>();
+            cell.gameObject.AddComponent<InventoryCell>().itemInventoryIndex = i;
             Make.Picture("Image", cell.transform);
             Make.Label("Text", cell.transform);
             Make.Label("Num", cell.transform);

@@ -68,8 +68,9 @@ public static class Program
                 Wait(FrameTime);
                 return;
             case "axis":
-                if (words.Length != 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number)) break;
-                CrossPlatformInputManager.SetAxis(words[1], number);
+                int last = rest.LastIndexOf(' ');
+                if (last < 1 || !float.TryParse(rest.Substring(last + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out number)) break;
+                CrossPlatformInputManager.SetAxis(rest.Substring(0, last), number);
                 return;
             case "show":
                 GameObject shown = rest.Length == 0 ? null : Find(rest);
@@ -108,20 +109,27 @@ public static class Program
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
+    // As the engine's event system does, an exception in a handler is logged and the frames go on.
+    static void Safely(Action handler)
+    {
+        try { handler(); }
+        catch (Exception e) { Console.Error.WriteLine(e.GetType().Name + ": " + e.Message); }
+    }
+
     static void Tap(GameObject target)
     {
         Button button = target.GetComponent<Button>();
-        if (button != null && button.enabled) button.onClick.Invoke();
-        foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
-        foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
+        if (button != null && button.enabled) Safely(button.onClick.Invoke);
+        foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) Safely(() => h.OnPointerDown(new PointerEventData()));
+        foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) Safely(() => h.OnPointerUp(new PointerEventData()));
         Wait(FrameTime);
     }
 
     static void Hold(GameObject target, float seconds)
     {
-        foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData());
+        foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) Safely(() => h.OnPointerDown(new PointerEventData()));
         Wait(seconds);
-        foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) h.OnPointerUp(new PointerEventData());
+        foreach (IPointerUpHandler h in target.GetComponents<IPointerUpHandler>()) Safely(() => h.OnPointerUp(new PointerEventData()));
         Wait(FrameTime);
     }
 

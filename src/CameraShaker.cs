@@ -9,6 +9,7 @@ public class CameraShaker : MonoBehaviour {
 		if (Physics.Raycast (transform.position, Vector3.down, out hit, 0.5f)) {
 			if(hit.collider.tag == "Ground"){
 				GameManager.Instance.CameraShake();
+				enabled = false;
 				Destroy(gameObject);
 				
 			}

@@ -55,6 +55,7 @@ public class InventoryController : MonoBehaviour {
 				itemsGUI[i].transform.FindChild("Num").gameObject.SetActive(false);
 				itemsGUI[i].transform.FindChild("NumImg").gameObject.SetActive(false);
 				itemsGUI[i].GetComponent<Button>().onClick.RemoveAllListeners();
+				itemsGUI[i].GetComponent<InventoryCell>().resType = ResType.NONE;
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 // Engine stand-in: vector and rotation maths with the engine's conventions (y up, z forward,
 // left-handed, Euler order Z then X then Y), colours, time and random numbers.
 using System;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -9,7 +10,7 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
+        public override string ToString() { return "(" + x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + y.ToString("0.00", CultureInfo.InvariantCulture) + ")"; }
     }
 
     [Serializable]
@@ -45,7 +46,7 @@ namespace UnityEngine
             float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
             return d < 1e-15f ? 0 : (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg);
         }
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
+        public override string ToString() { return "(" + x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + y.ToString("0.00", CultureInfo.InvariantCulture) + ", " + z.ToString("0.00", CultureInfo.InvariantCulture) + ")"; }
     }
 
     [Serializable]
@@ -153,7 +154,7 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color red { get { return new Color(1, 0, 0, 1); } }
-        public override string ToString() { return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")"; }
+        public override string ToString() { return "RGBA(" + r.ToString("0.00", CultureInfo.InvariantCulture) + ", " + g.ToString("0.00", CultureInfo.InvariantCulture) + ", " + b.ToString("0.00", CultureInfo.InvariantCulture) + ", " + a.ToString("0.00", CultureInfo.InvariantCulture) + ")"; }
     }
 
     public struct Rect

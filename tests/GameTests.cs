@@ -93,11 +93,15 @@ public class GameTests
             Assert.Equal(1f, Player.player.food);
             Assert.Equal(4, Amount(ResType.MEAT_18));
             Assert.True(GameManager.Instance.sndEat.isPlaying);
+            s.Do("tap " + Cell + "(11)");
+            Assert.Equal(PlayerController.Weapon.ARM, Player.currentWeapon);
             s.Do("tap " + Cell + "(0)");
             Assert.Equal(PlayerController.Weapon.AXE, Player.currentWeapon);
             Assert.Equal("axe", InventoryController.Instance.weaponImg.sprite.name);
             Assert.Equal("axe", GameManager.Instance.btnAction.sprite.name);
-            s.Do("tap " + Cell + "(11)");
+            s.Do(Enumerable.Repeat("tap " + Cell + "(2)", 4).ToArray());
+            Assert.Equal(0, Amount(ResType.MEAT_18));
+            s.Do("tap " + Cell + "(9)");
             Assert.Equal(PlayerController.Weapon.AXE, Player.currentWeapon);
         }
     }
@@ -139,6 +143,7 @@ public class GameTests
             Assert.Equal(1, shakes);
             Assert.Null(Session.Find(Tree + "/Shaker"));
             s.Do("wait 300");
+            Assert.Equal(new Vector3(0, 0.6f, 0), GameManager.Instance.mainCamera.transform.localPosition);
             Assert.Equal(new Vector3(0, 0, 2), Session.Find(Tree).transform.position);
             Assert.Equal(4, Session.Find(Tree).GetComponent<Res>().useCountToDestroy);
         }
