@@ -160,7 +160,6 @@ namespace UnityEngine
             {
                 fixedAccumulator -= FixedStep;
                 Time.deltaTime = FixedStep;
-                Time.fixedTime += FixedStep;
                 Broadcast("FixedUpdate");
                 Physics.Step(FixedStep);
                 RunCoroutines(true);

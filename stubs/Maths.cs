@@ -204,8 +204,6 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Max(float a, float b) { return Math.Max(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
     }
 
     public static class Random
@@ -213,7 +211,6 @@ namespace UnityEngine
         internal static System.Random state = new System.Random(0);
         public static int Range(int min, int max) { return max <= min ? min : state.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)state.NextDouble() * (max - min); }
-        public static float value { get { return (float)state.NextDouble(); } }
         public static Vector3 insideUnitSphere
         {
             get
@@ -229,10 +226,9 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1;
-        internal static void Reset() { deltaTime = time = fixedTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 velocity;
     }
 
@@ -202,7 +201,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToList())
             {
-                if (rb.isKinematic || !rb.useGravity) continue;
+                if (rb.isKinematic) continue;
                 rb.velocity += gravity * dt;
                 rb.transform.position += rb.velocity * dt;
             }

@@ -8,12 +8,11 @@ namespace UnityEngine
     {
         public float[] layerCullDistances = new float[32];
         public RenderTexture targetTexture;
-        public int renderCount;
         public static Camera main
         {
             get { return Engine.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
         }
-        public void Render() { renderCount++; }
+        public void Render() { }
     }
 
     public class Light : Behaviour
@@ -34,7 +33,6 @@ namespace UnityEngine
     {
         [SerializeField] bool _enabled = true;
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
-        public Material material;
     }
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { }
@@ -57,20 +55,17 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = "sprite " + texture.width + "x" + texture.height }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = "sprite " + texture.width + "x" + texture.height }; }
     }
 
     public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1;
         public bool isPlaying { get; private set; }
-        public int playCount;
-        public void Play() { isPlaying = true; playCount++; }
-        public void PlayOneShot(AudioClip clip) { playCount++; }
+        public void Play() { isPlaying = true; }
+        public void PlayOneShot(AudioClip clip) { }
         public void Stop() { isPlaying = false; }
     }
 

@@ -1,5 +1,5 @@
 // Engine stand-in: saved preferences (a JSON file), JsonUtility, logging, input, scene loading,
-// the animator (parameter values and the animation events the scene ties to triggers) and the
+// the animator (the animation events the scene ties to triggers; no animation plays) and the
 // Android bridge, which only prints each call.
 using System;
 using System.Collections.Generic;
@@ -18,9 +18,9 @@ namespace UnityEngine
         static string path;
 
         /// <summary>Reads the preferences file: PLAYERPREFS names it, else PlayerPrefs.json here.</summary>
-        public static void Load(string file = null)
+        public static void Load()
         {
-            path = file ?? Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "PlayerPrefs.json";
+            path = Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "PlayerPrefs.json";
             values = new Dictionary<string, object>();
             if (!File.Exists(path)) return;
             JsonObject o = JsonNode.Parse(File.ReadAllText(path)).AsObject();
@@ -115,23 +115,18 @@ namespace UnityEngine
         /// <summary>Animation events: setting the trigger sends the method's message a moment later.</summary>
         public Dictionary<string, string> events = new Dictionary<string, string>();
         public List<string> layers = new List<string>();
-        public HashSet<string> triggers = new HashSet<string>();
-        public Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         const float EventDelay = 0.1f;
         static List<(Animator, string, float)> pending = new List<(Animator, string, float)>();
 
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             string method;
             if (events.TryGetValue(name, out method)) pending.Add((this, method, Time.time + EventDelay));
         }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0; }
+        public void ResetTrigger(string name) { }
+        public void SetFloat(string name, float value) { }
         public int GetLayerIndex(string layerName) { return layers.IndexOf(layerName); }
-        public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+        public void SetLayerWeight(int layerIndex, float weight) { }
 
         internal static void RunEvents()
         {
@@ -168,7 +163,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public class AsyncOperation { public bool isDone; }
+    public class AsyncOperation { }
 
     public static class SceneManager
     {

@@ -25,13 +25,9 @@ namespace UnityStandardAssets.Characters.FirstPerson
     public class RigidbodyFirstPersonController : MonoBehaviour
     {
         public Transform cam;
-        public float forwardSpeed = 4;
-        public float runMultiplier = 2;
-        public float mouseSensitivity = 2;
+        const float ForwardSpeed = 4, RunMultiplier = 2, MouseSensitivity = 2;
         public bool in_boat;
         public bool m_Jump;
-        public bool inWater;
-        public int jumps;
         private float runTime;
 
         public Vector3 Velocity { get; private set; }
@@ -39,21 +35,21 @@ namespace UnityStandardAssets.Characters.FirstPerson
         void Update()
         {
             Velocity = Vector3.zero;
-            if (m_Jump) { m_Jump = false; jumps++; }
+            m_Jump = false;
             runTime -= Time.deltaTime;
             if (in_boat) return;
-            transform.Rotate(0, CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse X") * mouseSensitivity, 0);
-            if (cam != null) cam.Rotate(-CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse Y") * mouseSensitivity, 0, 0);
+            transform.Rotate(0, CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse X") * MouseSensitivity, 0);
+            if (cam != null) cam.Rotate(-CrossPlatformInput.CrossPlatformInputManager.GetAxis("Mouse Y") * MouseSensitivity, 0, 0);
             Vector3 input = transform.right * CrossPlatformInput.CrossPlatformInputManager.GetAxis("Horizontal") + transform.forward * CrossPlatformInput.CrossPlatformInputManager.GetAxis("Vertical");
             input.y = 0;
-            Velocity = input * forwardSpeed * (runTime > 0 ? runMultiplier : 1);
+            Velocity = input * ForwardSpeed * (runTime > 0 ? RunMultiplier : 1);
             transform.position += Velocity * Time.deltaTime;
         }
 
         /// <summary>Runs faster for ten seconds per unit of energy spent.</summary>
         void SetRun(float energy) { runTime = energy * 10; }
 
-        void ChangeStepSound(bool water) { inWater = water; }
+        void ChangeStepSound(bool water) { }
     }
 }
 
@@ -69,7 +65,7 @@ namespace UnityStandardAssets.Water
 {
     public class Water : MonoBehaviour
     {
-        public enum WaterMode { Simple = 0, Reflective = 1, Refractive = 2 }
+        public enum WaterMode { Simple = 0, Refractive = 2 }
         public WaterMode waterMode = WaterMode.Refractive;
     }
 }
@@ -79,12 +75,10 @@ namespace UnityStandardAssets.Utility
     public class AutoMoveAndRotate : MonoBehaviour
     {
         public Vector3 moveUnitsPerSecond;
-        public Vector3 rotateDegreesPerSecond;
 
         void Update()
         {
             transform.position += moveUnitsPerSecond * Time.deltaTime;
-            transform.Rotate(rotateDegreesPerSecond.x * Time.deltaTime, rotateDegreesPerSecond.y * Time.deltaTime, rotateDegreesPerSecond.z * Time.deltaTime);
         }
     }
 }

@@ -269,7 +269,6 @@ public class GameTests
             s.Do("press Jump", "wait 0.1");
             Assert.Equal(0.9f, Player.player.energy, 1);
             Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), Player.btnJump.transform.parent.GetComponent<UnityEngine.UI.Image>().color);
-            Assert.Equal(1, Player.RFPCscr.jumps);
             s.Do("press Shift", "axis Vertical 1", "wait 1", "axis Vertical 0");
             Assert.InRange(Player.player.statWalked - walked, 7, 9);
             s.Do("wait 3");

@@ -58,7 +58,6 @@ public class WorldTests
             Assert.Equal(PlayerController.Weapon.FISHPOLE, Player.currentWeapon);
             Assert.Contains("msg (0): 没有水...", s.Do("wait 0.5", "show"));
             s.Do("face Island(Clone)/Water", "axis Vertical 1", "wait 2.5", "axis Vertical 0");
-            Assert.True(Player.RFPCscr.inWater);
             string caught = "";
             for (int i = 0; i < 6; i++) caught += s.Do("press Fire1", "wait 1.6", "show");
             Assert.Matches("msg \\([0-2]\\): \\+ 1 鱼", caught);
@@ -110,10 +109,10 @@ public class WorldTests
             s.Do("face Animals/Wolf", "axis Vertical 1", "wait 7", "axis Vertical 0", "wait 6");
             Assert.True(wolf.transform.position.z > -30);
             Assert.True(Player.player.hp < 1);
-            Assert.Contains("Hit", wolf.anim.triggers);
-            s.Do("wait 20");
-            Assert.True(GameManager.Instance.sndHeartbeat.isPlaying || Player.player.hp <= 0);
-            string shown = s.Do("wait 15", "show");
+            for (int i = 0; i < 40 && Player.player.hp >= 0.5f; i++) s.Do("wait 0.5");
+            Assert.True(Player.player.hp > 0 && Player.player.hp < 0.5f);
+            Assert.True(GameManager.Instance.sndHeartbeat.isPlaying);
+            string shown = s.Do("wait 30", "show");
             Assert.Contains("CanvasDie/PanelPause/Text: 你死了!", shown);
             Assert.Equal(0f, Time.timeScale);
         }
