@@ -74,9 +74,9 @@ public static class GameScene
         gm.mapCamera.targetTexture = new RenderTexture(256, 256);
 
         Resources(rm);
-        gm.island = Island(rm);
+        gm.island = Island();
         gm.botHealthBarPrefab = HealthBar();
-        PlayerController player = Player(gm, rm, weather);
+        PlayerController player = Player(gm, weather);
         Interface(gm, rm, inventory, player);
         Animals();
     }
@@ -153,7 +153,7 @@ public static class GameScene
 
     // The island: the ground, trees in their holders (filled by AutoAdd), stones, the water, a
     // clearing to build on and the boat.
-    static GameObject Island(ResourceManager rm)
+    static GameObject Island()
     {
         GameObject island = Make.Obj("Island", null);
         Solid("Ground", island.transform, new Vector3(0, -1, 0), new Vector3(400, 1, 400), "Ground");
@@ -212,7 +212,7 @@ public static class GameScene
         };
     }
 
-    static PlayerController Player(GameManager gm, ResourceManager rm, WeatherController weather)
+    static PlayerController Player(GameManager gm, WeatherController weather)
     {
         GameObject body = Make.Obj("Player", null, typeof(CapsuleCollider), typeof(Rigidbody), typeof(RigidbodyFirstPersonController), typeof(PlayerController));
         body.tag = "Player";

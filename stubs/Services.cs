@@ -98,7 +98,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
     }
 
-    public enum KeyCode { None, Escape, Alpha3 }
+    public enum KeyCode { Escape, Alpha3 }
 
     public static class Input
     {
