@@ -30,8 +30,9 @@ public class Arrow : MonoBehaviour
 
         RaycastHit hit;
 
-        // Probes 1 unit ahead of the tip; speed of 0 marks a stopped arrow so it hits only once.
-        if (speed!= 0 && Physics.Raycast(transform.position+ transform.forward*1.5f,  -transform.forward,out hit, 1))
+        // Probes from 1.5 units behind the tip to 1 unit ahead of it; speed of 0 marks a stopped
+        // arrow so it hits only once.
+        if (speed!= 0 && Physics.Raycast(transform.position+ transform.forward*1.5f,  -transform.forward,out hit, 2.5f))
         {
 
             // was hit

@@ -81,6 +81,7 @@ public class GameManager : MonoBehaviour
     public GameObject btnInventory;
     public GameObject btnMap;
     public Image mapImage;
+    Texture2D mapTexture;
     public Camera mapCamera;
     public Transform default_start_position;
     public ItemInfoPanel itemPanel;
@@ -158,14 +159,14 @@ public class GameManager : MonoBehaviour
         RenderTexture activeTexture = RenderTexture.active;
         RenderTexture.active = cam.targetTexture;
         cam.Render();
-        // Every call makes a new Texture2D and Sprite. Earlier ones are not destroyed here.
-        Texture2D image = new Texture2D(cam.targetTexture.width, cam.targetTexture.height);
+        // Every call makes a new Texture2D and Sprite; the previous ones are destroyed first.
+        if (mapTexture != null) { Destroy(mapImage.sprite); Destroy(mapTexture); }
+        Texture2D image = mapTexture = new Texture2D(cam.targetTexture.width, cam.targetTexture.height);
         image.ReadPixels(new Rect(0, 0, cam.targetTexture.width, cam.targetTexture.height), 0, 0);
         image.Apply();
         RenderTexture.active = activeTexture;
-        // The pivot is passed in pixels, but Sprite.Create reads the pivot as a 0 to 1 fraction.
-        // On a 256x256 texture this gives (128, 128) instead of the center (0.5, 0.5).
-        mapImage.sprite = Sprite.Create(image, new Rect(0, 0, image.width, image.height), new Vector2(image.width / 2, image.height / 2));
+        // Sprite.Create reads the pivot as a 0 to 1 fraction: (0.5, 0.5) is the center.
+        mapImage.sprite = Sprite.Create(image, new Rect(0, 0, image.width, image.height), new Vector2(0.5f, 0.5f));
         RenderSettings.fog = true;
     }
 
@@ -494,6 +495,8 @@ public class GameManager : MonoBehaviour
     }
     public void SetPause(bool isPause)
     {
+        StopCoroutine("ScreenBlurOn");
+        StopCoroutine("ScreenBlurOff");
         if (isPause)
             StartCoroutine("ScreenBlurOn");
         else

@@ -29,18 +29,19 @@ public class ItemInfoPanel : MonoBehaviour
 
     public void UseCurentItem()
     {
+        Item item = InventoryController.Instance.playerItems[indexInInventory];
         InventoryController.Instance.UseItem(indexInInventory);  
-		// The amount is read right after UseItem, so the entry at this index must still exist; at
-		// one or fewer the panel closes.
-		if(InventoryController.Instance.playerItems[indexInInventory].amount <= 1)
+		// The entry is taken before UseItem, so its amount holds even when the last one is used
+		// and the entry leaves the list; at one or fewer the panel closes.
+		if(item.amount <= 1)
 		{
-			itemAmount.text = InventoryController.Instance.playerItems[indexInInventory].amount.ToString();
+			itemAmount.text = item.amount.ToString();
 			CloseItemInfoPanel ();
 			
 		}
 		else
 		{
-			itemAmount.text = InventoryController.Instance.playerItems[indexInInventory].amount.ToString();
+			itemAmount.text = item.amount.ToString();
 		}
     }
 

@@ -108,9 +108,9 @@ public class PlayerController: MonoBehaviour {
         Debug.Log("Player Fire");
         WeaponObject weapon = GetCurrentWeaponObject();
 
-        // Energy is deducted before canFire is checked, so pressing during cooldown still spends
-        // energy without firing.
-        if (weapon.num > 0 && MinusEnergyToFire()) {
+        // canFire is checked before the energy is deducted, so a press during the cooldown spends
+        // nothing.
+        if (weapon.num > 0 && canFire && MinusEnergyToFire()) {
             
             if (canFire) {
                 weapon.num -= 1;

@@ -232,7 +232,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go == null)
             {
-                Component c = (Component)obj;
+                Component c = obj as Component;
+                if (c == null) { obj.destroyed = true; return; }
                 if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) mb.Deactivated();
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);

@@ -54,10 +54,12 @@ public class GameRuleTests
         using (Session s = Session.NewGame())
         {
             s.Start("game", "wait 1.2", "face Island(Clone)/Trees/Holder (0)/Tree(Clone)");
-            Player.player.energy = 0.01f;
             Player.recoverySpeed = 0;
+            s.Do("press Fire1", "press Fire1", "wait 0.6");
+            Assert.Equal(0.98f, Player.player.energy, 3);
+            Player.player.energy = 0.01f;
             s.Do("press Fire1", "wait 0.5");
-            Assert.Equal(4, Session.Find("Island(Clone)/Trees/Holder (0)/Tree(Clone)").GetComponent<Res>().useCountToDestroy);
+            Assert.Equal(2, Session.Find("Island(Clone)/Trees/Holder (0)/Tree(Clone)").GetComponent<Res>().useCountToDestroy);
         }
     }
 

@@ -122,6 +122,9 @@ public class GameTests
             Assert.Equal(0, Amount(ResType.BOW_02));
             Assert.Equal(PlayerController.Weapon.ARM, Player.currentWeapon);
             Assert.Contains(Cell + "(4)/Text: 篝火", s.Do("show"));
+            s.Do(Enumerable.Repeat("tap " + Cell + "(2)", 4).Append("hold " + Cell + "(2) 1.1").Append("tap CanvasGame/PanelPlayerInfo/PanelItemInfo/btn_Use").ToArray());
+            Assert.Equal(0, Amount(ResType.MEAT_18));
+            Assert.False(GameManager.Instance.panelInventoryItemInfo.activeSelf);
         }
     }
 
@@ -249,6 +252,8 @@ public class GameTests
             s.Do("tap CanvasPause/PanelPause/btnResume");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(GameManager.Instance.canvasPause.enabled);
+            s.Do("tap CanvasGame/btnPause", "wait 0.2", "tap CanvasPause/PanelPause/btnResume", "wait 1");
+            Assert.Equal(1f, Time.timeScale);
             Assert.Contains("scene menu", s.Do("tap CanvasGame/btnPause", "tap CanvasPause/PanelPause/btnMenu", "show"));
             Assert.Contains("scene game", s.Do(MenuTests.ToLoadSave, "tap Canvas/PanelLOADSAVE/btnNEWGAME", "wait 1", "tap CanvasGame/btnPause", "wait 1", "tap CanvasPause/PanelPause/btnReplay", "show"));
             Assert.Single(Engine.Roots().FindAll(g => g.name == "GameManager"));
