@@ -110,9 +110,9 @@ public class PlayerController: MonoBehaviour {
 
         // canFire is checked before the energy is deducted, so a press during the cooldown spends
         // nothing.
-        if (weapon.num > 0 && canFire && MinusEnergyToFire()) {
+        if (weapon.num > 0) {
             
-            if (canFire) {
+            if (canFire && MinusEnergyToFire()) {
                 weapon.num -= 1;
                 weapon.Fire(Camera.main.transform.forward);
 
