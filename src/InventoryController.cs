@@ -137,8 +137,6 @@ public class InventoryController : MonoBehaviour {
 	        // including building items after build mode starts.
 	        GameManager.Instance.playerController.SetWeapon(PlayerController.Weapon.ARM);
 		}
-        return;
-
 	}
 
 	public void DelItem()

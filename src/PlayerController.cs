@@ -87,7 +87,7 @@ public class PlayerController: MonoBehaviour {
     private bool JumpCooldown = false;
     private bool canJump = true;
     public Image btnRun;
-    private bool runСooldown = false;
+    private bool runCooldown = false;
     private bool canRun = true;
 
     public LayerMask animalLayer;
@@ -521,7 +521,7 @@ public class PlayerController: MonoBehaviour {
     }
 
     void UpdateRunButton() {
-        if (!runСooldown) {
+        if (!runCooldown) {
             if (player.energy < minEnergyToRun) {
                 if (canRun) {
                     DisableRunButton();
@@ -637,14 +637,14 @@ public class PlayerController: MonoBehaviour {
         btnRun.enabled = true;
         DisableRunButton();
         canRun = false;
-        runСooldown = true;
+        runCooldown = true;
         // Same three-second cooldown as Jump; canRun stays false throughout, so UpdateRunButton is
-        // skipped while runСooldown is set.
+        // skipped while runCooldown is set.
         for (float t = 1f; t > 0; t -= Time.deltaTime / 3) {
             btnRun.fillAmount = t;
             yield return null;
         }
-        runСooldown = false;
+        runCooldown = false;
         canRun = true;
         btnRun.enabled = false;
         btnRun.transform.parent.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
@@ -716,8 +716,6 @@ public class PlayerController: MonoBehaviour {
                 GameManager.Instance.HideObjectInfoGUI();
             }
         }
-        
-        return;
     }
 
 
@@ -761,8 +759,6 @@ public class PlayerController: MonoBehaviour {
                 Fire();
             }
         }
-
-        return;
     }
 
     public void WeaponDamageRayHit() {
@@ -871,7 +867,7 @@ public class PlayerController: MonoBehaviour {
         RaycastHit hit;
         // The sphere cast reaches 0.1 units below the bottom of the capsule; -1 tests every layer
         // and triggers are ignored.
-        return Physics.SphereCast(transform.position, m_Capsule.radius * (1f), Vector3.down, out hit, m_Capsule.height / 2f - m_Capsule.radius + 0.1f, -1, QueryTriggerInteraction.Ignore);
+        return Physics.SphereCast(transform.position, m_Capsule.radius, Vector3.down, out hit, m_Capsule.height / 2f - m_Capsule.radius + 0.1f, -1, QueryTriggerInteraction.Ignore);
     }
 
     [System.Serializable]
