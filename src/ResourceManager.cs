@@ -33,7 +33,7 @@ public class ResourceManager : MonoBehaviour {
 	public ResourceItem[] resources;
 	public GameObject[] slots;
 
-	#region MyRegion
+	#region Recipe panels
 	//REC 2 ВАРИАНТА ПАНЕЛЬ
 	[Header("REC 2 Panel")]
 	public GameObject btn_r2_rec_0;
@@ -192,7 +192,7 @@ public class ResourceManager : MonoBehaviour {
 
 	//Проверяет, соответствует ли набор инвентаря рецепту
 	private bool CanCraft(Recipe recipe) {
-		int kolSimvolov = recipe.items.Length;
+		int unmatched = recipe.items.Length;
 
 		// A recipe counts as makeable only when every ingredient is matched by exactly one stack
 		// holding at least itemNum. The count starts at the ingredient count and drops once per
@@ -201,12 +201,12 @@ public class ResourceManager : MonoBehaviour {
 		foreach (RecItem recItem in recipe.items) {
 			foreach (Item playerItem in InventoryController.Instance.playerItems) {
 				if (recItem.itemType == playerItem.resType && recItem.itemNum <= playerItem.amount) {
-					kolSimvolov -= 1;
+					unmatched -= 1;
 				}
 			}	
 		}
 		// An empty ingredient list starts at zero and so is always makeable.
-		return (kolSimvolov == 0);
+		return (unmatched == 0);
 	}
 
 
@@ -222,19 +222,19 @@ public class ResourceManager : MonoBehaviour {
 		GameManager.Instance.panelSlots.SetActive(false);
 		// The id is a slot index into the category shown now, so it is only valid while
 		// currentRecipiesMenu has not changed since the slots were filled.
-		Recipe receipt = GetRecipe(id, currentRecipiesMenu);
+		Recipe recipe = GetRecipe(id, currentRecipiesMenu);
 		
 
 		// Only recipes with exactly two or three ingredients get a panel; any other count leaves
 		// the slot panel hidden and no recipe panel shown.
-		if (receipt.items.Length == 2) {//Если используется только 2 картинки в рецепте
+		if (recipe.items.Length == 2) {//Если используется только 2 картинки в рецепте
 			r2_panel.SetActive(true);
 			
 			// Cleared before the check so a recipe that cannot be made does not inherit the craft
 			// handler of one opened earlier.
 			btn_r2_craft.GetComponent<Button>().onClick.RemoveAllListeners();
 			if (isCanCraft) {
-				btn_r2_craft.GetComponent<Button>().onClick.AddListener(delegate() {int nachinka = id; ShowCraftProgress(nachinka);});
+				btn_r2_craft.GetComponent<Button>().onClick.AddListener(delegate() {ShowCraftProgress(id);});
 				btn_r2_craft.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 			} else {
 				btn_r2_craft.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -244,27 +244,27 @@ public class ResourceManager : MonoBehaviour {
 			btn_r2_cancel.GetComponent<Button>().onClick.RemoveAllListeners();
 			btn_r2_cancel.GetComponent<Button>().onClick.AddListener(delegate() {ButtonCraftCancel();});
 			
-			btn_r2_rec_0.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.items[0].itemType); 
-			btn_r2_rec_1.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.items[1].itemType); 
-			btn_r2_rec_res.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.result.resType); 
+			btn_r2_rec_0.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.items[0].itemType); 
+			btn_r2_rec_1.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.items[1].itemType); 
+			btn_r2_rec_res.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.result.resType); 
 			
-			btn_r2_rec_0.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.items[0].itemType)); 
-			btn_r2_rec_1.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.items[1].itemType)); 
-			btn_r2_rec_res.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.result.resType)); 
+			btn_r2_rec_0.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.items[0].itemType)); 
+			btn_r2_rec_1.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.items[1].itemType)); 
+			btn_r2_rec_res.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.result.resType)); 
 
-			btn_r2_rec_0.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.items[0].itemNum.ToString(); 
-			btn_r2_rec_1.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.items[1].itemNum.ToString(); 
-			btn_r2_rec_res.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.result.amount.ToString(); 
+			btn_r2_rec_0.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.items[0].itemNum.ToString(); 
+			btn_r2_rec_1.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.items[1].itemNum.ToString(); 
+			btn_r2_rec_res.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.result.amount.ToString(); 
 			
-			r2_panel.transform.FindChild("Info").GetComponent<Text>().text = Instance.OnChinesizationDescrip(GetResourceInfo(receipt.result.resType)) ;
+			r2_panel.transform.FindChild("Info").GetComponent<Text>().text = OnChinesizationDescrip(GetResourceInfo(recipe.result.resType)) ;
 		}
 		
-		if (receipt.items.Length == 3) {//Если используется 3 картинки в рецепте
+		if (recipe.items.Length == 3) {//Если используется 3 картинки в рецепте
 			r3_panel.SetActive(true);
 			
 			btn_r3_craft.GetComponent<Button>().onClick.RemoveAllListeners();
 			if (isCanCraft) {
-				btn_r3_craft.GetComponent<Button>().onClick.AddListener(delegate() {int nachinka = id; ShowCraftProgress(nachinka);});
+				btn_r3_craft.GetComponent<Button>().onClick.AddListener(delegate() {ShowCraftProgress(id);});
 				btn_r3_craft.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 			} else {
 				btn_r3_craft.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -273,22 +273,22 @@ public class ResourceManager : MonoBehaviour {
 			btn_r3_cancel.GetComponent<Button>().onClick.RemoveAllListeners();
 			btn_r3_cancel.GetComponent<Button>().onClick.AddListener(delegate() {ButtonCraftCancel();});
 			
-			btn_r3_rec_0.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.items[0].itemType); 
-			btn_r3_rec_1.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.items[1].itemType); 
-			btn_r3_rec_2.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.items[2].itemType); 
-			btn_r3_rec_res.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(receipt.result.resType); 
+			btn_r3_rec_0.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.items[0].itemType); 
+			btn_r3_rec_1.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.items[1].itemType); 
+			btn_r3_rec_2.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.items[2].itemType); 
+			btn_r3_rec_res.transform.FindChild("resImg").GetComponent<Image>().sprite = GetResourceIcon(recipe.result.resType); 
 			
-			btn_r3_rec_0.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.items[0].itemType)); 
-			btn_r3_rec_1.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.items[1].itemType)); 
-			btn_r3_rec_2.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.items[2].itemType)); 
-			btn_r3_rec_res.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(receipt.result.resType)); 
+			btn_r3_rec_0.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.items[0].itemType)); 
+			btn_r3_rec_1.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.items[1].itemType)); 
+			btn_r3_rec_2.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.items[2].itemType)); 
+			btn_r3_rec_res.transform.FindChild("Text").GetComponent<Text>().text = OnSwitchToChinesization(GetResourceName(recipe.result.resType)); 
 			
-			btn_r3_rec_0.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.items[0].itemNum.ToString(); 
-			btn_r3_rec_1.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.items[1].itemNum.ToString(); 
-			btn_r3_rec_2.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.items[2].itemNum.ToString(); 
-			btn_r3_rec_res.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = receipt.result.amount.ToString(); 
+			btn_r3_rec_0.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.items[0].itemNum.ToString(); 
+			btn_r3_rec_1.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.items[1].itemNum.ToString(); 
+			btn_r3_rec_2.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.items[2].itemNum.ToString(); 
+			btn_r3_rec_res.transform.FindChild("Image").GetChild(0).GetComponent<Text>().text = recipe.result.amount.ToString(); 
 			
-			r3_panel.transform.FindChild("Info").GetComponent<Text>().text = OnChinesizationDescrip(GetResourceInfo(receipt.result.resType));
+			r3_panel.transform.FindChild("Info").GetComponent<Text>().text = OnChinesizationDescrip(GetResourceInfo(recipe.result.resType));
 		}
 	}
 
@@ -351,8 +351,8 @@ public class ResourceManager : MonoBehaviour {
 		}
 		//Завершение крафта, помещение предметов в инвентарь
 
-		Recipe receipt = GetRecipe(recId, currentRecipiesMenu);
-		foreach (RecItem recItem in receipt.items) {
+		Recipe recipe = GetRecipe(recId, currentRecipiesMenu);
+		foreach (RecItem recItem in recipe.items) {
 			Item deleteItem = null;
 			
 			// Every stack of a matching type loses the full itemNum, not just one stack. Example:
@@ -375,7 +375,7 @@ public class ResourceManager : MonoBehaviour {
 			}
 		}
 		//Add result resourse
-		InventoryController.Instance.AddItem(receipt.result);
+		InventoryController.Instance.AddItem(recipe.result);
 		
 		GameManager.Instance.playerController.player.statCraftedItems ++;
 		GameManager.Instance.ShowCraftProgress(false);
@@ -498,7 +498,7 @@ public class ResourceManager : MonoBehaviour {
 
 
 	//Functions for getting part of item data
-	#region Fection
+	#region Resource data
 	public ResourceItem GetResourceItem(ResType resType) {
 		foreach (ResourceItem resItem in resources) {
 			if (resItem.resType == resType) {
