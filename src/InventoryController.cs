@@ -39,14 +39,9 @@ public class InventoryController : MonoBehaviour {
 				itemsGUI[i].transform.FindChild("Text").GetComponent<Text>().text = ResourceManager.Instance.OnSwitchToChinesization(ResourceManager.Instance.GetResourceName(playerItems[i].resType));
 				itemsGUI[i].transform.FindChild("Num").GetComponent<Text>().text = playerItems[i].amount.ToString();
 				InventoryCell cell =  itemsGUI[i].GetComponent<InventoryCell>();
-				// Copies of i made per pass, so anything captured from this pass keeps its own
-				// slot and not the final loop value.
-				int tmpI = i;
-                GameObject btnObj = itemsGUI[tmpI].gameObject;
-				ResType resType = playerItems[tmpI].resType;
 				cell.itemInventoryIndex = i;
-				cell.resType = playerItems[tmpI].resType;
-				cell.cellGo = btnObj;
+				cell.resType = playerItems[i].resType;
+				cell.cellGo = itemsGUI[i].gameObject;
 			}
 			else
 			{
@@ -200,8 +195,7 @@ public class InventoryController : MonoBehaviour {
 			}
 		}
 
-		Item newitem = new Item (resType,num);
-		playerItems.Add (newitem);
+		playerItems.Add (new Item (resType,num));
         MsgManager.Instance.AddMsg("+ " + num + " " + ResourceManager.Instance.OnSwitchToChinesization(ResourceManager.Instance.GetResourceName(resType)));
 	}
 

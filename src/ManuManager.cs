@@ -103,12 +103,12 @@ public class ManuManager : MonoBehaviour {
         // these child paths.
         btnPlay = loadingText.transform.parent.Find("PanelMain/btn Play").gameObject;
         loadingText.GetComponent<Text>().text = "加载中……";
-        (loadingText.transform.parent.Find("PanelMain/btn Play/Text") as RectTransform).GetComponent<Text>().text = "开始";
+        loadingText.transform.parent.Find("PanelMain/btn Play/Text").GetComponent<Text>().text = "开始";
 
         // The music toggle is cloned from the Play button. Its Button is destroyed and re-added,
         // so the clone does not carry the Play button's click handlers, and only the sound switch
         // is wired up.
-        btnMusic = Instantiate(btnPlay.gameObject);
+        btnMusic = Instantiate(btnPlay);
         btnMusicText = btnMusic.transform.Find("Text").GetComponent<Text>();
         btnMusicText.resizeTextForBestFit = true;
 
@@ -119,15 +119,15 @@ public class ManuManager : MonoBehaviour {
         btnMusicText.text = ismute ? "声音:关" : "声音:开";
         btnMusic.transform.parent = btnPlay.transform.parent;
         btnMusic.transform.localScale = btnPlay.transform.localScale;
-        btnMusic.gameObject.SetActive(true);
+        btnMusic.SetActive(true);
 
         btnMusic.transform.localRotation = Quaternion.identity;
         // Places the toggle 200 local units above Play.
         btnMusic.transform.localPosition = btnPlay.transform.localPosition + new Vector3(0,200,0);
 
-        (loadingText.transform.parent.Find("PanelSingle/txt") as RectTransform).GetComponent<Text>().text = "暂时不可使用";
-        (loadingText.transform.parent.Find("PanelMode/txt") as RectTransform).GetComponent<Text>().text = "敬请期待";
-        (loadingText.transform.parent.Find("PanelLOADSAVE/txt (1)") as RectTransform).GetComponent<Text>().text = "";
+        loadingText.transform.parent.Find("PanelSingle/txt").GetComponent<Text>().text = "暂时不可使用";
+        loadingText.transform.parent.Find("PanelMode/txt").GetComponent<Text>().text = "敬请期待";
+        loadingText.transform.parent.Find("PanelLOADSAVE/txt (1)").GetComponent<Text>().text = "";
         loadingText.transform.parent.Find("PanelLOADSAVE/btnFEEDBACK").localScale = Vector3.zero;
         loadingText.transform.parent.Find("PanelLOADSAVE/btnFEEDBACK").localScale = Vector3.zero;
         loadingText.transform.parent.Find("PanelSingle/btnMULTIPLAYER").localScale = Vector3.zero;

@@ -76,8 +76,7 @@ public class Res : MonoBehaviour
         {
             // Any type not listed is removed for good; when nested, the parent is destroyed so the
             // whole object goes.
-            Transform pTransform = GetComponent<Transform>().parent;
-            if (pTransform != null)
+            if (transform.parent != null)
             {
                 Destroy(transform.parent.gameObject);
             }
