@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /*Состояние смети бота*/
+/// <summary>
+/// Every handler is empty, so a dead bot ignores updates, attacks and damage.
+/// </summary>
 public class BotDeathState : IBehaviourState {
-	/// <summary>
-	/// Every handler is empty, so a dead bot ignores updates, attacks and damage.
-	/// </summary>
 	private BotSM _bot;
     public BotDeathState(BotSM bot)
     {

@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Holds the player's vitals, wallet, experience and running statistics.
+/// </summary>
 public class PlayerProfile : ScriptableObject 
 {
-	/// <summary>
-	/// Holds the player's vitals, wallet, experience and running statistics.
-	/// </summary>
 	public bool isUnderWater = false;
 	//serializable
 	public float hp, food, energy;
